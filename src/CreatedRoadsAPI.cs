@@ -211,6 +211,9 @@ namespace GallaDex.TrackAndTrainFramework
 				case TrackTypeAPI.KartTrack:
 					namePrefixRoadType = namePrefixKartTrack;
 					break;
+				case TrackTypeAPI.RailAndRoad:
+					namePrefixRoadType = namePrefixRailAndRoad;
+					break;
 			}
 			
 			foreach (string dataFiles in allFilesOfCreatedRoads)

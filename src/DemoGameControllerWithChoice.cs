@@ -793,6 +793,7 @@ namespace GallaDex.TrackAndTrainFramework{
                         break;
                     }
 
+                    listOfRotateSwitchController[i] = _newSwitchData;
                     // The first Button found under the switch's root object is passed to the
                     // switch script.
                     GameObject _temp = listOfRotateSwitchController[i].bBRotateRailSwitchScript.transform.root.GetComponentInChildren<UnityEngine.UI.Button>().gameObject;
