@@ -10,8 +10,8 @@ namespace GallaDex.TrackAndTrainFramework
         public Transform target;
         public float distance = 10.0f;
         public float height = 5.0f;
-        public float rotationDamping;
-        public float heightDamping;
+        public float rotationDamping = 3.0f;
+        public float heightDamping = 3.0f;
 
         void LateUpdate() {
             if (!target) {
