@@ -61,10 +61,10 @@ namespace GallaDex.TrackAndTrainFramework.Example
                 }
             }
             foreach (GameObject vehicle in GameObject.FindGameObjectsWithTag("Player")) {
-                Console.WriteLine("vehicle " + vehicle.name + " at " + vehicle.transform.position);
+                if (!vehicle.GetComponent<SplineWalker>()) Console.WriteLine("vehicle " + vehicle.name + " at " + vehicle.transform.position);
             }
             foreach (SplineWalker walker in UnityEngine.Object.FindObjectsOfType<SplineWalker>()) {
-                Console.WriteLine("walker " + walker.name + " at " + walker.transform.position + ", speed " + walker.speed
+                Console.WriteLine("vehicle " + walker.name + " at " + walker.transform.position + ", speed " + walker.speed
                     + (walker.soundController ? ", sound " + (walker.soundController.backgroundSound.isPlaying ? "on" : "off") : ""));
             }
             foreach (SmoothFollow follow in UnityEngine.Object.FindObjectsOfType<SmoothFollow>()) {

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static Object Instantiate(Object original) { return copyOf(original, false, Vector3.zero, Quaternion.identity); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return copyOf(original, true, position, rotation); }
