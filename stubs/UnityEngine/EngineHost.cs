@@ -124,8 +124,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { value });
-                if (result is IEnumerator routine && target is MonoBehaviour b) resume(b, routine);
+                m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { value });
             }
             catch (TargetInvocationException e)
             {
