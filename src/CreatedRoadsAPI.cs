@@ -222,7 +222,10 @@ namespace GallaDex.TrackAndTrainFramework
 				{
 					string fileName = System.IO.Path.GetFileName(dataFiles);
 					string[] allParts = fileName.Split('_');
-					returnValue.Add(allParts[1]);
+					if(!allParts[1].Contains(".png"))
+					{
+						returnValue.Add(allParts[1]);
+					}
 					
 				}
 			}

@@ -560,9 +560,15 @@ namespace GallaDex.TrackAndTrainFramework
                 Transform _tmpTransform = baseStationController.transform.Find("base(" + _idx + ")");
                 string[] _tmp2 = _tmpTransform.GetComponent<SpriteRenderer>().sprite.name.Split('_');
                 GameObject _swichStationIndicator = _tmpTransform.Find("New Sprite (1)").gameObject;
-                // Only the arrow moves; the switchState stored in listOfRotateSwitchController is
-                // left unchanged.
+                // The arrow moves and the message's switchState is stored in listOfRotateSwitchController.
                 BBRotateRailSwitch.SwitchState _tmpState = _mess.switchState;
+                for (int i = 0; i < listOfRotateSwitchController.Count; i++) {
+                    if (listOfRotateSwitchController[i].positionIdx == int.Parse(_idx)) {
+                        CommonStaticData.RotateRailSwitchData _tmp3 = listOfRotateSwitchController[i];
+                        _tmp3.switchState = _tmpState;
+                        listOfRotateSwitchController[i] = _tmp3;
+                    }
+                }
                 switch (_tmpState) {
                     case BBRotateRailSwitch.SwitchState.GoAhead:
                         switch (_tmp2[1]) {

@@ -816,6 +816,13 @@ namespace GallaDex.TrackAndTrainFramework{
 
             string[] imageTemp = t.GetComponent<SpriteRenderer>().sprite.name.Split('_');
             GameObject ref_switch = t.Find("New Sprite (1)").gameObject;
+            for (int i =0; i < listOfRotateSwitchController.Count; i++ ){
+                if(listOfRotateSwitchController[i].positionIdx == int.Parse(_realPosition)){
+                    CommonStaticData.RotateRailSwitchData _newSwitchData = listOfRotateSwitchController[i];
+                    _newSwitchData.switchState = _mess.switchState;
+                    listOfRotateSwitchController[i] = _newSwitchData;
+                }
+            }
                 switch(_mess.switchState){
 
                     case BBRotateRailSwitch.SwitchState.GoTurn:

@@ -27,7 +27,7 @@ public class CreatedRoadsAPITests
     [Fact]
     public void listsSavedTracksOfAllTypesAndOfOneType()
     {
-        foreach (string name in new[] { "trackData_Main", "trackData_Main.png", "KartTrackData_Kart", "cityRoadData_Town", "HQDRoadData_Hq", "RailAndRoad_Loop", "notes" }) write(name, "slot(0)#a");
+        foreach (string name in new[] { "trackData_Main", "trackData_Main.png", "KartTrackData_Kart", "cityRoadData_Town", "HQDRoadData_Hq", "RailAndRoad_Loop", "RailAndRoad_Loop.png", "notes" }) write(name, "slot(0)#a");
 
         Assert.Equal(new[] { "HQDRoadData_Hq", "KartTrackData_Kart", "RailAndRoad_Loop", "cityRoadData_Town", "trackData_Main" }, API.getAllCreatedRoads());
         Assert.Equal(new[] { "Hq", "Kart", "Loop", "Town", "Main" }, API.getAllCreatedRoadsOnlyName());

@@ -219,6 +219,9 @@ public class SceneTests
         UnityPlayer.click("railBlock_13");
         Assert.Equal(BBRotateRailSwitch.SwitchState.GoTurn, rotateSwitch.switchState);
         Assert.True(arrow(13).y < -0.9f);
+        UnityPlayer.click("base(13)");
+        Assert.Equal(BBRotateRailSwitch.SwitchState.GoAhead, rotateSwitch.switchState);
+        Assert.True(arrow(13).x > 0.9f);
     }
 
     [Fact]
@@ -237,5 +240,8 @@ public class SceneTests
         Assert.Equal(30f, stop.x, 2);
         Assert.Equal(-25f, stop.z, 2);
         Assert.True(marker(23).enabled);
+        UnityPlayer.click("base(13)");
+        Assert.Equal(BBRotateRailSwitch.SwitchState.GoAhead, find("railBlock_13").GetComponent<BBRotateRailSwitch>().switchState);
+        Assert.True(arrow(13).x > 0.9f);
     }
 }
