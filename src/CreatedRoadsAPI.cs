@@ -798,6 +798,10 @@ namespace GallaDex.TrackAndTrainFramework
 									receiver.localScale = new Vector3(1, 1, 1);
 									receiver.GetComponent<BoxCollider2D>().size = new Vector2(5.12f, 5.12f); 
 									break;
+								case TrackTypeAPI.RailAndRoad:
+									receiver.localScale = new Vector3(1, 1, 1);
+									receiver.GetComponent<BoxCollider2D>().size = new Vector2(5.12f, 5.12f); 
+									break;
 							}
 						}
 					}

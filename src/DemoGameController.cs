@@ -418,6 +418,12 @@ namespace GallaDex.TrackAndTrainFramework
                            smoothFollowOnCamera.height = m_playerCarCameraSettings.y;
                            smoothFollowOnCamera.rotationDamping = m_playerCarCameraSettings.z;
                            smoothFollowOnCamera.heightDamping = m_playerCarCameraSettings.w;
+                     } else //its train
+                     {
+                           smoothFollowOnCamera.distance = m_playerTrainLocomotorCameraSettings.x;
+                           smoothFollowOnCamera.height = m_playerTrainLocomotorCameraSettings.y;
+                           smoothFollowOnCamera.rotationDamping = m_playerTrainLocomotorCameraSettings.z;
+                           smoothFollowOnCamera.heightDamping = m_playerTrainLocomotorCameraSettings.w;
                      }
                      //send the station panel mode status
                      foreach (GameObject item in playerVehicles) {
