@@ -10,7 +10,7 @@ using API = GallaDex.TrackAndTrainFramework.CreatedRoadsAPI;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class CreatedRoadsAPITests
+public class CreatedRoadsAPITests : IDisposable
 {
     private readonly string folder = Path.Combine(Path.GetTempPath(), "tracks" + Guid.NewGuid().ToString("N"));
 
@@ -20,6 +20,8 @@ public class CreatedRoadsAPITests
         EngineHost.unloadScene();
         EngineHost.setPersistentDataPath(folder);
     }
+
+    public void Dispose() { Directory.Delete(folder, true); }
 
     private void write(string name, params string[] lines) { File.WriteAllLines(Path.Combine(folder, name), lines); }
     private bool exists(string name) { return File.Exists(Path.Combine(folder, name)); }

@@ -7,12 +7,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SceneTests
+public class SceneTests : IDisposable
 {
     private const string loop = "slot(11)#railCurveES|slot(12)#railStraightH_train@2@|slot(13)#railSwich_3|slot(14)#railCurveSW|slot(24)#railStraightV|slot(34)#railCurveWN|slot(33)#railStraightH|slot(32)#railStraightH|slot(31)#railCurveNE|slot(21)#railStraightV|slot(50)#road_car";
     private readonly string folder = Path.Combine(Path.GetTempPath(), "scenes" + Guid.NewGuid().ToString("N"));
 
     public SceneTests() { Directory.CreateDirectory(folder); }
+
+    public void Dispose() { Directory.Delete(folder, true); }
 
     private void track(string name, string parts) { File.WriteAllLines(Path.Combine(folder, "RailAndRoad_" + name), parts.Split('|')); }
 
