@@ -251,16 +251,16 @@ namespace GallaDex.TrackAndTrainFramework{
             {
 
                 //############################
-                string rxf = CommonStaticData.getValueBetweenChar('(', ')', trackData[i]);
-                string[] sp = trackData[i].Split('#');
+                string _index = CommonStaticData.getValueBetweenChar('(', ')', trackData[i]);
+                string[] _dataSegments = trackData[i].Split('#');
                 // Sprites come from Resources/RailAndRoadImages. The sprite name is reused below
                 // to find the matching prefab.
-                Sprite _temp = Resources.Load<Sprite>("RailAndRoadImages/" + sp[1]);
+                Sprite _sprite = Resources.Load<Sprite>("RailAndRoadImages/" + _dataSegments[1]);
 
-                Transform _c = baseStationController.transform.Find("base(" + rxf + ")");
-                _c.GetComponent<SpriteRenderer>().sprite = _temp;
+                Transform _tile = baseStationController.transform.Find("base(" + _index + ")");
+                _tile.GetComponent<SpriteRenderer>().sprite = _sprite;
                 // Only tiles flagged non-empty here get a 3D piece in the build loop.
-                _c.GetComponent<BBOnCreateBaseController>().isEmpty = false;
+                _tile.GetComponent<BBOnCreateBaseController>().isEmpty = false;
                 //############################
             }
 
@@ -288,14 +288,14 @@ namespace GallaDex.TrackAndTrainFramework{
             for (int _c = 0; _c < newImageContainer.Length; _c++)
             {
 
-                Transform _c2 = baseStationController.transform.Find("base(" + _c + ")");
-                if (!_c2.GetComponent<BBOnCreateBaseController>().isEmpty)
+                Transform _tile = baseStationController.transform.Find("base(" + _c + ")");
+                if (!_tile.GetComponent<BBOnCreateBaseController>().isEmpty)
                 {
 
                     // The prefab in Resources/RoadAndTrainPrefabs must share the tile sprite's
                     // name. The instance's name gets the "(Clone)" suffix, which the arrow cases
                     // below test.
-                    GameObject _rail = Instantiate(Resources.Load("RoadAndTrainPrefabs/" + _c2.GetComponent<SpriteRenderer>().sprite.name)) as GameObject;
+                    GameObject _rail = Instantiate(Resources.Load("RoadAndTrainPrefabs/" + _tile.GetComponent<SpriteRenderer>().sprite.name)) as GameObject;
                     
 
                     if (removeTilesBasement)
@@ -337,12 +337,12 @@ namespace GallaDex.TrackAndTrainFramework{
                         arrowReferment.GetComponent<SpriteRenderer>().enabled = true;
 
                         //rotating arrow
-                        string[] ars = _rail.name.Split('_');
+                        string[] _nameSegments = _rail.name.Split('_');
 
-                        // ars[1] is the text after the first '_' and includes "(Clone)". Rotate
+                        // _nameSegments[1] is the text after the first '_' and includes "(Clone)". Rotate
                         // turns the arrow from its current rotation: 3 gives -90°, 2 none, 1 +90°,
                         // 0 -180°. Any other value leaves it unturned.
-                        switch (ars[1])
+                        switch (_nameSegments[1])
                         {
 
                             case "3(Clone)":
@@ -368,28 +368,28 @@ namespace GallaDex.TrackAndTrainFramework{
 
                     // The name must be read before it is replaced with "railBlock_N" below.
                     // Otherwise the "_train", "@" and "car" markers are lost.
-                    bool arr2 = false;
+                    bool isTrain = false;
                     string _tempName = string.Empty;
                     if (_rail.name.Contains("_train"))
                     {
 
-                        arr2 = true;
+                        isTrain = true;
                         _tempName = _rail.name;
                     }
 
 
-                    bool arr = false;
+                    bool isCar = false;
 
                     // This is case-sensitive and also matches "car" anywhere in the name.
                     if (_rail.name.Contains("car"))
                     {
 
-                        arr = true;
+                        isCar = true;
                     }
 
                     // The base track must have a "base_N" child for every non-empty tile N.
-                    GameObject _muppet = CompleteRealBaseTrack.transform.Find("base_" + _c + "").gameObject;
-                    _rail.transform.parent = _muppet.transform;
+                    GameObject _parent = CompleteRealBaseTrack.transform.Find("base_" + _c + "").gameObject;
+                    _rail.transform.parent = _parent.transform;
                     _rail.transform.localPosition = new Vector3(0, 0, 0);
                     _rail.name = "railBlock_" + _c + "";
                     
@@ -398,18 +398,18 @@ namespace GallaDex.TrackAndTrainFramework{
 
                     trackPartsList.Add(_rail);
 
-                    if (arr)
+                    if (isCar)
                     {
 
-                        Transform _muppetAndCar = _rail.transform.Find("Car");
+                        Transform _carPosition = _rail.transform.Find("Car");
 
                         // Every car tile spawns a car, but _car keeps only the last one. That car
                         // is the one activated and followed.
-                        _car = Instantiate(carPrefab, _muppetAndCar.position, _muppetAndCar.rotation) as GameObject;
+                        _car = Instantiate(carPrefab, _carPosition.position, _carPosition.rotation) as GameObject;
 
                     }
 
-                    if (arr2)
+                    if (isTrain)
                     {
 
                         // The wagon count comes from the text after the first '@'. Values "1" to
@@ -420,11 +420,11 @@ namespace GallaDex.TrackAndTrainFramework{
 
 
                         // This path only works after the rename to "railBlock_N" above.
-                        GameObject _mutancyEnlightenment = CompleteRealBaseTrack.transform.Find("base_" + _c + "/railBlock_" + _c + "").gameObject;
-                        Transform _muppetAndLocomotor = _mutancyEnlightenment.transform.Find("trainLocomotorPos");
+                        GameObject _railBlock = CompleteRealBaseTrack.transform.Find("base_" + _c + "/railBlock_" + _c + "").gameObject;
+                        Transform _locomotorPosition = _railBlock.transform.Find("trainLocomotorPos");
 
 
-                        _train = Instantiate(trainPrefab, _muppetAndLocomotor.position, _muppetAndLocomotor.rotation) as GameObject;
+                        _train = Instantiate(trainPrefab, _locomotorPosition.position, _locomotorPosition.rotation) as GameObject;
                         // The part after '_' is read as the train index in activateTrains,
                         // changeCamera and gotTrainChangeRailBlock, so the name must contain
                         // exactly this one '_'.
@@ -432,9 +432,9 @@ namespace GallaDex.TrackAndTrainFramework{
 
                         VehiclesListTrain.Add(_train);
 
-                        Transform _muppetAndVagon = _mutancyEnlightenment.transform.Find("trainVagon_0");
-                        Transform _muppetAndVagon2 = _mutancyEnlightenment.transform.Find("trainVagon_1");
-                        Transform _muppetAndVagon3 = _mutancyEnlightenment.transform.Find("trainVagon_2");
+                        Transform _vagonPosition = _railBlock.transform.Find("trainVagon_0");
+                        Transform _vagonPosition2 = _railBlock.transform.Find("trainVagon_1");
+                        Transform _vagonPosition3 = _railBlock.transform.Find("trainVagon_2");
 
                         switch (trainType)
                         {
@@ -445,7 +445,7 @@ namespace GallaDex.TrackAndTrainFramework{
                                 break;
                             case "1":
 
-                                _vagon = Instantiate(vagonPrefab, _muppetAndVagon.position, _muppetAndVagon.rotation) as GameObject;
+                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation) as GameObject;
 
                                 _vagon.GetComponent<SplineWalker>().theLocomotor = _train;
                                 _vagon.GetComponent<SplineWalker>().isLastVagon = true;
@@ -454,11 +454,11 @@ namespace GallaDex.TrackAndTrainFramework{
                             case "2":
 
 
-                                _vagon = Instantiate(vagonPrefab, _muppetAndVagon.position, _muppetAndVagon.rotation) as GameObject;
+                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation) as GameObject;
                                 _vagon.GetComponent<SplineWalker>().theLocomotor = _train;
                                 VehiclesListWagon.Add(_vagon);
 
-                                _vagon2 = Instantiate(vagonPrefab, _muppetAndVagon2.position, _muppetAndVagon2.rotation) as GameObject;
+                                _vagon2 = Instantiate(vagonPrefab, _vagonPosition2.position, _vagonPosition2.rotation) as GameObject;
                                 _vagon2.GetComponent<SplineWalker>().theLocomotor = _train;
 
                                 _vagon2.GetComponent<SplineWalker>().isLastVagon = true;
@@ -467,15 +467,15 @@ namespace GallaDex.TrackAndTrainFramework{
                             case "3":
 
 
-                                _vagon = Instantiate(vagonPrefab, _muppetAndVagon.position, _muppetAndVagon.rotation) as GameObject;
+                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation) as GameObject;
                                 _vagon.GetComponent<SplineWalker>().theLocomotor = _train;
                                 VehiclesListWagon.Add(_vagon);
 
-                                _vagon2 = Instantiate(vagonPrefab, _muppetAndVagon2.position, _muppetAndVagon2.rotation) as GameObject;
+                                _vagon2 = Instantiate(vagonPrefab, _vagonPosition2.position, _vagonPosition2.rotation) as GameObject;
                                 _vagon2.GetComponent<SplineWalker>().theLocomotor = _train;
                                 VehiclesListWagon.Add(_vagon2);
 
-                                _vagon3 = Instantiate(vagonPrefab, _muppetAndVagon3.position, _muppetAndVagon3.rotation) as GameObject;
+                                _vagon3 = Instantiate(vagonPrefab, _vagonPosition3.position, _vagonPosition3.rotation) as GameObject;
                                 _vagon3.GetComponent<SplineWalker>().theLocomotor = _train;
                                 _vagon3.GetComponent<SplineWalker>().isLastVagon = true;
                                 VehiclesListWagon.Add(_vagon3);
