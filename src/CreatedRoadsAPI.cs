@@ -741,7 +741,7 @@ namespace GallaDex.TrackAndTrainFramework
 								                    img.gameObject,
 								                    img.transform.position,
 								                    img.transform.rotation
-							                    ) as GameObject;
+							                    );
 							// SetParent keeps the world transform by default, which changes the
 							// copy's local scale to make up for the parent's scale. The scale is
 							// reset to 1 straight after so the copy takes on the slot's size.
@@ -858,12 +858,12 @@ namespace GallaDex.TrackAndTrainFramework
 	        }
 	        else
 	        {
-	            string[] trackalitName = trackName.Split('_');
+	            string[] trackPrefixAndName = trackName.Split('_');
 		        List<string> writeData = new List<string>();
 	        
-	            if (CommonStaticData._fileExists(namePrefixExtraComponentOnKartTrack + trackalitName[1]))
+	            if (CommonStaticData._fileExists(namePrefixExtraComponentOnKartTrack + trackPrefixAndName[1]))
 	            {
-	                CommonStaticData.deleteFile(namePrefixExtraComponentOnKartTrack + trackalitName[1]);
+	                CommonStaticData.deleteFile(namePrefixExtraComponentOnKartTrack + trackPrefixAndName[1]);
 	            }
 	        
 	            if (data.WantPropsOnKartTrack)
@@ -883,7 +883,7 @@ namespace GallaDex.TrackAndTrainFramework
 	            
 	            if (writeData.Count > 0)
 	            {
-	                CommonStaticData.saveStringList(writeData, namePrefixExtraComponentOnKartTrack + trackalitName[1]);
+	                CommonStaticData.saveStringList(writeData, namePrefixExtraComponentOnKartTrack + trackPrefixAndName[1]);
 	            }
 	        }
 	    }
