@@ -388,10 +388,10 @@ namespace GallaDex.TrackAndTrainFramework{
                     }
 
                     // The base track must have a "base_N" child for every non-empty tile N.
-                    GameObject _parent = CompleteRealBaseTrack.transform.Find("base_" + _c + "").gameObject;
+                    GameObject _parent = CompleteRealBaseTrack.transform.Find("base_" + _c).gameObject;
                     _rail.transform.parent = _parent.transform;
                     _rail.transform.localPosition = new Vector3(0, 0, 0);
-                    _rail.name = "railBlock_" + _c + "";
+                    _rail.name = "railBlock_" + _c;
                     
 
                     
@@ -405,7 +405,7 @@ namespace GallaDex.TrackAndTrainFramework{
 
                         // Every car tile spawns a car, but _car keeps only the last one. That car
                         // is the one activated and followed.
-                        _car = Instantiate(carPrefab, _carPosition.position, _carPosition.rotation) as GameObject;
+                        _car = Instantiate(carPrefab, _carPosition.position, _carPosition.rotation);
 
                     }
 
@@ -420,15 +420,15 @@ namespace GallaDex.TrackAndTrainFramework{
 
 
                         // This path only works after the rename to "railBlock_N" above.
-                        GameObject _railBlock = CompleteRealBaseTrack.transform.Find("base_" + _c + "/railBlock_" + _c + "").gameObject;
+                        GameObject _railBlock = CompleteRealBaseTrack.transform.Find("base_" + _c + "/railBlock_" + _c).gameObject;
                         Transform _locomotorPosition = _railBlock.transform.Find("trainLocomotorPos");
 
 
-                        _train = Instantiate(trainPrefab, _locomotorPosition.position, _locomotorPosition.rotation) as GameObject;
+                        _train = Instantiate(trainPrefab, _locomotorPosition.position, _locomotorPosition.rotation);
                         // The part after '_' is read as the train index in activateTrains,
                         // changeCamera and gotTrainChangeRailBlock, so the name must contain
                         // exactly this one '_'.
-                        _train.name = "trainLocomotor_" + _c + "";
+                        _train.name = "trainLocomotor_" + _c;
 
                         VehiclesListTrain.Add(_train);
 
@@ -445,7 +445,7 @@ namespace GallaDex.TrackAndTrainFramework{
                                 break;
                             case "1":
 
-                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation) as GameObject;
+                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation);
 
                                 _vagon.GetComponent<SplineWalker>().theLocomotor = _train;
                                 _vagon.GetComponent<SplineWalker>().isLastVagon = true;
@@ -454,11 +454,11 @@ namespace GallaDex.TrackAndTrainFramework{
                             case "2":
 
 
-                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation) as GameObject;
+                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation);
                                 _vagon.GetComponent<SplineWalker>().theLocomotor = _train;
                                 VehiclesListWagon.Add(_vagon);
 
-                                _vagon2 = Instantiate(vagonPrefab, _vagonPosition2.position, _vagonPosition2.rotation) as GameObject;
+                                _vagon2 = Instantiate(vagonPrefab, _vagonPosition2.position, _vagonPosition2.rotation);
                                 _vagon2.GetComponent<SplineWalker>().theLocomotor = _train;
 
                                 _vagon2.GetComponent<SplineWalker>().isLastVagon = true;
@@ -467,15 +467,15 @@ namespace GallaDex.TrackAndTrainFramework{
                             case "3":
 
 
-                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation) as GameObject;
+                                _vagon = Instantiate(vagonPrefab, _vagonPosition.position, _vagonPosition.rotation);
                                 _vagon.GetComponent<SplineWalker>().theLocomotor = _train;
                                 VehiclesListWagon.Add(_vagon);
 
-                                _vagon2 = Instantiate(vagonPrefab, _vagonPosition2.position, _vagonPosition2.rotation) as GameObject;
+                                _vagon2 = Instantiate(vagonPrefab, _vagonPosition2.position, _vagonPosition2.rotation);
                                 _vagon2.GetComponent<SplineWalker>().theLocomotor = _train;
                                 VehiclesListWagon.Add(_vagon2);
 
-                                _vagon3 = Instantiate(vagonPrefab, _vagonPosition3.position, _vagonPosition3.rotation) as GameObject;
+                                _vagon3 = Instantiate(vagonPrefab, _vagonPosition3.position, _vagonPosition3.rotation);
                                 _vagon3.GetComponent<SplineWalker>().theLocomotor = _train;
                                 _vagon3.GetComponent<SplineWalker>().isLastVagon = true;
                                 VehiclesListWagon.Add(_vagon3);
@@ -571,12 +571,11 @@ namespace GallaDex.TrackAndTrainFramework{
             List<string> assetName = tracksList;
             if (assetName.Count > 0){
 
-                GameObject _ToPlayTrackDataItemPrefab = ToPlayTrackDataItemPrefab;
 
                 GameObject _root = GameObject.Find("ContentCreatedassetDataRoot");
                 for (int i = 0; i < assetName.Count; i++){
 
-                    GameObject _newItem = Instantiate(_ToPlayTrackDataItemPrefab);
+                    GameObject _newItem = Instantiate(ToPlayTrackDataItemPrefab);
                     _newItem.transform.SetParent(_root.transform, false); //new groung root object
 
                     _newItem.transform.Find("TextAssetName").GetComponent<UnityEngine.UI.Text>().text = assetName[i];
@@ -593,13 +592,12 @@ namespace GallaDex.TrackAndTrainFramework{
             }
             else{
 
-                Sprite _noTrackImage = null ;
                 GameObject nonePrefab = Resources.Load("CreatedAssetsItemNodata")as GameObject;
                 GameObject _root = GameObject.Find("ContentCreatedassetDataRoot");
                 GameObject newItem = Instantiate(nonePrefab);
 
                 newItem.transform.SetParent(_root.transform, false); //new groung root object
-                newItem.transform.Find("ImageTrackType").GetComponent<UnityEngine.UI.Image>().sprite = _noTrackImage;
+                newItem.transform.Find("ImageTrackType").GetComponent<UnityEngine.UI.Image>().sprite = null;
 
             }
 
