@@ -24,7 +24,7 @@ namespace GallaDex.TrackAndTrainFramework
         public GameObject goTurnBranch;
 
         /* flips the switch; a flip not made from the station panel is sent to the GameController so the panel's arrow follows */
-        public void goyRailSwitchButton(GameObject emitter, bool fromStationPanel) {
+        public void gotRailSwitchButton(GameObject emitter, bool fromStationPanel) {
             if (switchState == SwitchState.GoAhead) {
                 switchState = SwitchState.GoTurn;
             }
@@ -43,7 +43,7 @@ namespace GallaDex.TrackAndTrainFramework
 
         /* a click on the switch on the track */
         void OnMouseDown() {
-            goyRailSwitchButton(gameObject, false);
+            gotRailSwitchButton(gameObject, false);
         }
     }
 }

@@ -502,7 +502,7 @@ namespace GallaDex.TrackAndTrainFramework
             }                           
         /// <summary>
         /// Toggles the switch on panel tile posIdx between GoAhead and GoTurn, turns its arrow,
-        /// then drives the track switch through goyRailSwitchButton. The second '_' field of the
+        /// then drives the track switch through gotRailSwitchButton. The second '_' field of the
         /// tile sprite name is the orientation 0-3. A tile with no stored switch does nothing.
         /// </summary>
         private void setRailSwitchOnRunnigMode(string posIdx, SpriteRenderer switchName) {
@@ -551,7 +551,7 @@ namespace GallaDex.TrackAndTrainFramework
                         // The Button found under the switch's root object is passed on as the
                         // emitter of the toggle.
                         GameObject _switchEmitter = listOfRotateSwitchController[i].bBRotateRailSwitchScript.transform.root.GetComponentInChildren<Button>().gameObject;
-                        listOfRotateSwitchController[i].bBRotateRailSwitchScript.goyRailSwitchButton(_switchEmitter, true);
+                        listOfRotateSwitchController[i].bBRotateRailSwitchScript.gotRailSwitchButton(_switchEmitter, true);
                         break;
                     }
                 }

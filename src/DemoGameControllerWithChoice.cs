@@ -801,7 +801,7 @@ namespace GallaDex.TrackAndTrainFramework{
                     // The first Button found under the switch's root object is passed to the
                     // switch script.
                     GameObject _temp = listOfRotateSwitchController[i].bBRotateRailSwitchScript.transform.root.GetComponentInChildren<UnityEngine.UI.Button>().gameObject;
-                    listOfRotateSwitchController[i].bBRotateRailSwitchScript.goyRailSwitchButton(_temp, true);
+                    listOfRotateSwitchController[i].bBRotateRailSwitchScript.gotRailSwitchButton(_temp, true);
 
                         break;
                 }
